@@ -1,0 +1,11 @@
+namespace OutOfProcessBrowser.CrossProcesses
+{
+    public interface IBrowserSettings
+    {
+        IBrowserProxy BrowserProxy
+        {
+            get;
+            set;
+        }
+    }
+}
