@@ -38,6 +38,7 @@ namespace OutOfProcessBrowser.RunInHostProcess
 
             try
             {
+                AppHostContext.Initialize();
                 AppHostServices = new AppHostServices();
 
                 var runWindowed = false;
@@ -59,6 +60,7 @@ namespace OutOfProcessBrowser.RunInHostProcess
         public void Destroy()
         {
             BrowserProxy?.Destroy();
+            AppHostContext.Destroy();
         }
 
         public void Load(string url)
