@@ -67,6 +67,10 @@ namespace CefSharp
     {
     }
 
+    public enum CefErrorCode
+    {
+    }
+
     public class DownloadItem
     {
     }
@@ -87,6 +91,22 @@ namespace CefSharp
         }
 
         public bool IsLoading { get; }
+    }
+
+    public class LoadErrorEventArgs : EventArgs
+    {
+        public LoadErrorEventArgs(string failedUrl, CefErrorCode errorCode, string errorText)
+        {
+            FailedUrl = failedUrl;
+            ErrorCode = errorCode;
+            ErrorText = errorText;
+        }
+
+        public string FailedUrl { get; }
+
+        public CefErrorCode ErrorCode { get; }
+
+        public string ErrorText { get; }
     }
 
     public interface IContextMenuHandler
@@ -124,6 +144,8 @@ namespace CefSharp
         void OnFrameLoadEnd(IWebBrowser chromiumWebBrowser, FrameLoadEndEventArgs frameLoadEndArgs);
 
         void OnFrameLoadStart(IWebBrowser chromiumWebBrowser, FrameLoadStartEventArgs frameLoadStartArgs);
+
+        void OnLoadError(IWebBrowser chromiumWebBrowser, LoadErrorEventArgs loadErrorArgs);
 
         void OnLoadingStateChange(IWebBrowser chromiumWebBrowser, LoadingStateChangedEventArgs loadingStateChangedArgs);
     }

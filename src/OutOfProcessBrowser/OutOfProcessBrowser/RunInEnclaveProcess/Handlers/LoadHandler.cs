@@ -23,6 +23,11 @@ namespace OutOfProcessBrowser.RunInEnclaveProcess.Handlers
             BrowserLoadHandler?.OnFrameLoadStart();
         }
 
+        public void OnLoadError(IWebBrowser chromiumWebBrowser, LoadErrorEventArgs loadErrorArgs)
+        {
+            BrowserLoadHandler?.OnLoadFailed(loadErrorArgs?.FailedUrl, (int)(loadErrorArgs?.ErrorCode ?? 0), loadErrorArgs?.ErrorText);
+        }
+
         public void OnLoadingStateChange(IWebBrowser chromiumWebBrowser, LoadingStateChangedEventArgs loadingStateChangedArgs)
         {
             BrowserLoadHandler?.OnLoadingStateChange(loadingStateChangedArgs?.IsLoading ?? false);
