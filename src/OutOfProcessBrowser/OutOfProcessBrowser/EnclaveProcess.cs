@@ -126,7 +126,7 @@ namespace OutOfProcessBrowser.RunInEnclaveProcess
 
             var bindOptions = BindingOptions.DefaultBinder;
             bindOptions.CamelCaseJavascriptNames = false;
-            ChromiumWebBrowser.RegisterAsyncJsObject("interop", new JsInterOpHandlerProxy(handler), bindOptions);
+            ChromiumWebBrowser.RegisterAsyncJsObject(registeredName, new JsInterOpHandlerProxy(handler), bindOptions);
         }
 
         public void Reload()
