@@ -59,7 +59,16 @@ namespace OutOfProcessBrowser.RunInHostProcess
 
         public void Destroy()
         {
-            BrowserProxy?.Destroy();
+            try
+            {
+                BrowserProxy?.Destroy();
+            }
+            catch (Exception e)
+            {
+                // The child process exits inside this call, so the remoted call may not return.
+                Console.WriteLine(e);
+            }
+
             AppHostContext.Destroy();
         }
 
