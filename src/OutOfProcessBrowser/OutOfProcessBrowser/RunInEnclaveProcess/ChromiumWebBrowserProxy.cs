@@ -1,9 +1,6 @@
 using System;
-using System.Windows;
-using System.Windows.Controls;
 using CefSharp;
 using CefSharp.Wpf;
-using RedGate.AppHost.Interfaces;
 using OutOfProcessBrowser.CrossProcesses;
 using OutOfProcessBrowser.RunInEnclaveProcess.Contexts;
 using OutOfProcessBrowser.RunInEnclaveProcess.Handlers;
@@ -11,34 +8,6 @@ using IBrowserSettings = OutOfProcessBrowser.CrossProcesses.IBrowserSettings;
 
 namespace OutOfProcessBrowser.RunInEnclaveProcess
 {
-    internal class OutOfProcessEntryPoint : IOutOfProcessEntryPoint
-    {
-        public FrameworkElement CreateElement(IAppHostServices services)
-        {
-            try
-            {
-                var browserSettings = services?.GetService<IBrowserSettings>();
-                if (browserSettings == null)
-                {
-                    return null;
-                }
-
-                CefContext.Initialize();
-
-                var browserProxy = new ChromiumWebBrowserProxy(browserSettings);
-                browserSettings.BrowserProxy = browserProxy;
-                return browserProxy.ChromiumWebBrowserControl;
-            }
-            catch (Exception e)
-            {
-                return new TextBlock()
-                {
-                    Text = e.ToString()
-                };
-            }
-        }
-    }
-
     internal class ChromiumWebBrowserProxy : PermanentMarshalByRefObject, IBrowserProxy
     {
         public ChromiumWebBrowserProxy(IBrowserSettings browserSettings)

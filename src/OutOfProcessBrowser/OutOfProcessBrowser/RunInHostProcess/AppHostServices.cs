@@ -20,9 +20,4 @@ namespace OutOfProcessBrowser.RunInHostProcess
             return default(T);
         }
     }
-
-    internal class BrowserSettings : PermanentMarshalByRefObject, IBrowserSettings
-    {
-        public IBrowserProxy BrowserProxy { get; set; }
-    }
 }

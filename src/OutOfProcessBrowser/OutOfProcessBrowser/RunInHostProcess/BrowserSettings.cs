@@ -1,0 +1,9 @@
+using OutOfProcessBrowser.CrossProcesses;
+
+namespace OutOfProcessBrowser.RunInHostProcess
+{
+    internal class BrowserSettings : PermanentMarshalByRefObject, IBrowserSettings
+    {
+        public IBrowserProxy BrowserProxy { get; set; }
+    }
+}
